@@ -57,7 +57,6 @@ public class GameController : MonoBehaviour {
             pauseButton.image.sprite = pauseSprite;
             pauseState = false;
         }
-        player.Pause ();
     }
 
     public virtual void PrintLife(float playerLife) {
