@@ -47,74 +47,53 @@ public class PlayerControler : MonoBehaviour {
 	public void start()
 	{
 		windSpeed = new Vector3(0f, 0f, 0f);
-		// Casting -0.25f to int gives 0, so neutral input means no vertical drift.
-		inputV = (int)(-0.25f);
+		inputV = 0;
 	}
  
 	public void Update()
 	{
-		bool flag = !pause;
-		if (flag)
+		if (!pause)
 		{
-			bool flag2 = life > 0;
-			if (flag2)
+			if (life > 0)
 			{
-				int num = boost;
 				// Forward step is speed plus 5 per boost level per second; at speed 15 with boost
 				// it moves 20 units per second. Vertical speed is twice speed, 30 units per
 				// second. Wind is added per frame and does not scale with frame time.
-				Vector3 vector = new Vector3((float)this.speed * Time.deltaTime + (float)num * Time.deltaTime * 5f, (float)this.inputV * this.speed * 2f * Time.deltaTime, 0f) + this.windSpeed;
+				Vector3 vector = new Vector3(this.speed * Time.deltaTime + this.boost * Time.deltaTime * 5f, this.inputV * this.speed * 2f * Time.deltaTime, 0f) + this.windSpeed;
 				base.transform.position = Vector3.Lerp(base.transform.position, base.transform.position + vector, 1f);
 				transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 				// Keeps the player on the z = 0 plane after wind or lerp drift.
-				bool flag3 = this.transform.position.z != 0;
-				if (flag3)
+				if (this.transform.position.z != 0)
 				{
-					int num2 = 0;
 					Vector3 vector2 = this.transform.position;
-					vector2.z = (float)num2;
+					vector2.z = 0f;
 					this.transform.position = vector2;
 				}
 				// Each timer counts down to zero or below, then clears its effect; one frame can
 				// overshoot it slightly below zero.
-				bool flag4 = this.windTimer <= 0f;
-				if (!flag4)
+				if (this.windTimer > 0f)
 				{
 					this.windTimer -= 1f * Time.deltaTime;
 				}
 				else
 				{
-					bool flag5 = this.windTimer > 0f;
-					if (!flag5)
-					{
-						this.windSpeed = new Vector3(0f, 0f, 0f);
-					}
+					this.windSpeed = new Vector3(0f, 0f, 0f);
 				}
-				bool flag6 = this.boostTimer <= 0f;
-				if (!flag6)
+				if (this.boostTimer > 0f)
 				{
 					this.boostTimer -= 1f * Time.deltaTime;
 				}
 				else
 				{
-					bool flag7 = this.boostTimer > 0f;
-					if (!flag7)
-					{
-						this.boost = 0;
-					}
+					this.boost = 0;
 				}
-				bool flag8 = this.attackTimer <= 0f;
-				if (!flag8)
+				if (this.attackTimer > 0f)
 				{
 					this.attackTimer -= 1f * Time.deltaTime;
 				}
 				else
 				{
-					bool flag9 = this.attackTimer > 0f;
-					if (!flag9)
-					{
-						this.attack = false;
-					}
+					this.attack = false;
 				}
 			}
 			else
@@ -128,20 +107,15 @@ public class PlayerControler : MonoBehaviour {
  
 	public void OnTriggerEnter(Collider other)
 	{
-		bool flag = other.gameObject.CompareTag("DeathBar");
-		if (flag)
+		if (other.gameObject.CompareTag("DeathBar"))
 		{
 			this.gameController.EndGame("Dead");
 			base.gameObject.SetActive(false);
 		}
-		else
+		else if (other.gameObject.CompareTag("VictoryBar"))
 		{
-			bool flag2 = other.gameObject.CompareTag("VictoryBar");
-			if (flag2)
-			{
-				this.gameController.EndGame("Victory");
-				base.gameObject.SetActive(false);
-			}
+			this.gameController.EndGame("Victory");
+			base.gameObject.SetActive(false);
 		}
 	}
  
@@ -177,8 +151,7 @@ public class PlayerControler : MonoBehaviour {
 	/// </summary>
 	public void Attack()
 	{
-		bool flag = this.blast >= 1;
-		if (flag)
+		if (this.blast >= 1)
 		{
 			this.attack = true;
 			this.attackTimer = 1f;
@@ -195,7 +168,7 @@ public class PlayerControler : MonoBehaviour {
 	public void TakeDamage(int damage)
 	{
 		this.life -= damage;
-		this.gameController.PrintLife((float)this.life);
+		this.gameController.PrintLife(this.life);
 	}
 	
 	public void AddScore(int points)
@@ -209,22 +182,17 @@ public class PlayerControler : MonoBehaviour {
 	/// </summary>
 	public void UpDown(int hold)
 	{
-		bool flag = hold == 1;
-		if (flag)
+		if (hold == 1)
 		{
 			this.inputV = 1;
 		}
+		else if (hold == 0)
+		{
+			this.inputV = -1;
+		}
 		else
 		{
-			bool flag2 = hold == 0;
-			if (flag2)
-			{
-				this.inputV = -1;
-			}
-			else
-			{
-				this.inputV = (int)(-0.25f);
-			}
+			this.inputV = 0;
 		}
 	}
  
