@@ -22,20 +22,20 @@ public class BombScript : MonoBehaviour
 	/// </summary>
 	public void Update()
 	{
-		float num = Vector3.Distance(player.position, base.transform.position);
+		float distance = Vector3.Distance(player.position, base.transform.position);
 		if (playerController.isAttacking())
 		{
-			if (!(num > 20f))
+			if (distance <= 20f)
 			{
-				if (!(num > (float)range))
+				if (distance <= range)
 				{
 					playerController.TakeDamage(10);
 				}
 				playerController.AddScore(15);
 
-				int win = PlayerPrefs.GetInt("Audio");
+				int audioOn = PlayerPrefs.GetInt("Audio");
 
-				if (win == 1)
+				if (audioOn == 1)
 				{
 					aud.Play();
 				}
@@ -47,13 +47,13 @@ public class BombScript : MonoBehaviour
 				gameObject.SetActive(false);
 			}
 		}
-		else if (!(num > (float)range))
+		else if (distance <= range)
 		{
 			playerController.TakeDamage(10);
 
-			int win = PlayerPrefs.GetInt("Audio");
+			int audioOn = PlayerPrefs.GetInt("Audio");
 
-			if (win == 1)
+			if (audioOn == 1)
 			{
 				aud.Play();
 			}
