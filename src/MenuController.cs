@@ -27,8 +27,8 @@ public class MenuController : MonoBehaviour
 			PlayerPrefs.SetInt("Audio", 1);
 		}
  
-		int num = PlayerPrefs.GetInt("Audio");
-		if (num == 1)
+		int audioOn = PlayerPrefs.GetInt("Audio");
+		if (audioOn == 1)
 		{
 			musicButton.image.sprite = play;
 			aud.Play();
@@ -79,8 +79,8 @@ public class MenuController : MonoBehaviour
 	/// </summary>
 	public void Mute()
 	{
-		int num = PlayerPrefs.GetInt("Audio");
-		if (num == 1)
+		int audioOn = PlayerPrefs.GetInt("Audio");
+		if (audioOn == 1)
 		{
 			musicButton.image.sprite = mute;
 			aud.Pause();

@@ -23,8 +23,8 @@ public class WindController : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("Player"))
 		{
-			int num = PlayerPrefs.GetInt("Audio");
-			if (num == 1)
+			int audioOn = PlayerPrefs.GetInt("Audio");
+			if (audioOn == 1)
 			{
 				windAudio.Play();
 			}
